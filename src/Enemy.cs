@@ -432,7 +432,7 @@ public class Enemy : MonoBehaviour
         }
     }
 
-    public void get_hitPlayer(int damage, bool isBullet, bool isCold, bool LifeSteal)
+    public void get_hitPlayer(int damage, bool isBullet, bool isCold = false, bool LifeSteal = false)
     {
         // The original damage is kept so a crit can be detected later as damage > d.
         int d = damage;

@@ -981,7 +981,7 @@ public class Player : MonoBehaviour
     /// 89. A 100 hit would give -11 and is raised to 11. Nothing here applies while the shield is
     /// up. The death check still runs.
     /// </summary>
-    public void get_hitEnemy(int damage, bool iscold, bool isPs)
+    public void get_hitEnemy(int damage, bool iscold, bool isPs = false)
     {
         if (!isShield)
         {

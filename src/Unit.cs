@@ -575,7 +575,7 @@ public class Unit : MonoBehaviour
 	/// Damage after armor, with a floor of damageRate (1% of full HP). A poisoned hit starts one
 	/// 8-tick poison unless a poison is already running.
 	/// </summary>
-	public void get_hit(int damage, bool isPs)
+	public void get_hit(int damage, bool isPs = false)
 	{
 		int resultdamage = (damage - armorUnit);
 		if (resultdamage < damageRate)
