@@ -7,7 +7,7 @@ public class SaveTests : Host
     static GameObject StartGame()
     {
         var go = Make("SaveGame");
-        Add<SaveGameController>(go);
+        go.AddComponent<SaveGameController>();
         go.SetActive(true);
         return go;
     }
@@ -26,7 +26,7 @@ public class SaveTests : Host
         save.SendMessage("OnApplicationQuit");
 
         Engine.Reset();
-        typeof(GameManager).TypeInitializer.Invoke(null, null);
+        ResetGame();
         StartGame();
         Assert.Equal(1234, GameManager.totalCoin);
         Assert.Equal(2, GameManager.levelWeapon[3]);
