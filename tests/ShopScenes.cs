@@ -73,7 +73,12 @@ public abstract class ShopHost : Host
 
     protected SelectMapController SelectMap()
     {
-        Prefab<StageController>("SelectMap/Stage", s => Scenes.Button(s.gameObject, s.gameObject, "OnclickStage"), ("stars", 3));
+        Prefab<StageController>("SelectMap/Stage", s =>
+        {
+            s.Boss.SetActive(false);
+            s.Khobau.SetActive(false);
+            Scenes.Button(s.gameObject, s.gameObject, "OnclickStage");
+        }, ("stars", 3));
         Prefab<SelectUnitController>("SelectMap/SelectUnit", p =>
         {
             for (int i = 0; i < 7; i++) Scenes.Button(p.boxUnit[i].gameObject, p.gameObject, "OnclickSelectUnit", i);
