@@ -71,10 +71,9 @@ public class ItemDrop : MonoBehaviour {
     }
 	
 	/// <summary>
-	/// Unity only calls the handler named OnCollisionEnter2D, so this name is never invoked by the
-	/// engine.
+	/// Landing on the platform bounces the item up.
 	/// </summary>
-	void OnCollionEnter2D (Collision2D col) {
+	void OnCollisionEnter2D (Collision2D col) {
         // ban item
         if (col.gameObject.tag == "Platform")
         {

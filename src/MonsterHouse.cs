@@ -21,9 +21,9 @@ public class MonsterHouse : MonoBehaviour {
         currentStage = GameManager.stage;
         if(currentStage >= 5)
         {
-            // With || of != tests this is always true, so every stage 5 and up is halved.
-            if(currentStage != 4 || currentStage != 9 || currentStage != 19 || currentStage != 24 || currentStage != 34 || currentStage != 39
-                || currentStage != 49 || currentStage != 54 || currentStage != 64 || currentStage != 69 || currentStage != 79 || currentStage != 84)
+            // Every stage from 5 on halves the house except the DESTROY stages.
+            if(currentStage != 4 && currentStage != 9 && currentStage != 19 && currentStage != 24 && currentStage != 34 && currentStage != 39
+                && currentStage != 49 && currentStage != 54 && currentStage != 64 && currentStage != 69 && currentStage != 79 && currentStage != 84)
             {
                 healthMaxHouse = healthMaxHouse / 2;
             }
@@ -45,9 +45,8 @@ public class MonsterHouse : MonoBehaviour {
         {
             isExplode = true;
             GetComponent<Collider2D>().enabled = false;
-            // This condition is always true, so WinStage always runs and the else branch is never
-            // reached.
-            if (GameManager.stage != 14 || GameManager.stage != 29 || GameManager.stage != 44 || GameManager.stage != 59 || GameManager.stage != 74 || GameManager.stage != 89)
+            // On a boss stage the house falling brings the boss instead of the win.
+            if (GameManager.stage != 14 && GameManager.stage != 29 && GameManager.stage != 44 && GameManager.stage != 59 && GameManager.stage != 74 && GameManager.stage != 89)
             {
                 _UIGamePlay.GetComponent<UIGamePlay>().WinStage();
                 GameManager.isWin = true;

@@ -1257,7 +1257,7 @@ public class Player : MonoBehaviour
 
     public void LifeStealEnemy()
     {
-
+        Buff(damageRate);
     }
 
     /// <summary>

@@ -218,8 +218,8 @@ public class UIGamePlay : MonoBehaviour {
 			{
 				GameManager.progressMision[i]=GameManager.progressMision[i]+1;
 			}
-			// Stage is capped at 90; key_stage records the highest stage reached.
-			if(GameManager.stage <90)
+			// Stage is capped at 89, the last; key_stage records the highest stage reached.
+			if(GameManager.stage <89)
 			{
 				GameManager.stage = GameManager.stage + 1;
 			}

@@ -46,7 +46,8 @@ public abstract class ShopHost : Host
             for (int i = 0; i < 10; i++) Scenes.Button(p.btnGet[i], p.gameObject, "OnclickGet", i);
         }, ("btnGet", 10), ("received", 10));
         Prefab<SettingController>("Shop/Setting");
-        Prefab<Gift>("Shop/Gift");
+        Prefab<Gift>("Shop/Gift", g => { g.Coin.SetActive(false); g.Gem.SetActive(false); });
+        Prefab<Notifice>("Notifice");
     }
 
     static GameObject Preview<T>(Component panel) where T : Component, new()
