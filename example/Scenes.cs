@@ -42,7 +42,7 @@ public static class Scenes
 
     /// <summary>
     /// Fills every unset public field of a script with a placeholder child: objects, transforms,
-    /// sprites, texts, colliders, sources and clips; arrays get the length given for their name.
+    /// sprites, texts, colliders, sources and clips (no game scripts); arrays get the length given for their name.
     /// </summary>
     public static T Wire<T>(T script, params (string field, int length)[] lengths) where T : Component
     {
@@ -50,7 +50,7 @@ public static class Scenes
         {
             if (f.GetValue(script) != null && !(f.GetValue(script) is Array a && a.Length == 0)) continue;
             var type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-            if (!typeof(UnityEngine.Object).IsAssignableFrom(type)) continue;
+            if (!typeof(UnityEngine.Object).IsAssignableFrom(type) || type.Assembly != typeof(GameObject).Assembly) continue;
             if (!f.FieldType.IsArray) { f.SetValue(script, Placeholder(script.gameObject, f.Name, type)); continue; }
             int n = lengths.FirstOrDefault(l => l.field == f.Name).length;
             var array = Array.CreateInstance(type, n);

@@ -169,6 +169,8 @@ public abstract class BattleHost : ShopHost
         player.systemBullet.SetActive(false);
         ui.Player = playerGo;
         Scenes.Wire(ui, ("textMeshCount", 3), ("AudioclipALl", 2));
+        ui.spriteSkill1.AddComponent<tk2dSprite>();
+        ui.spriteSkill2.AddComponent<tk2dSprite>();
         for (int i = 0; i < 4; i++)
         {
             var card = Make("Card" + i, uiGo.transform);
@@ -192,6 +194,7 @@ public abstract class BattleHost : ShopHost
         waves.Player = playerGo;
         waves._UIGamePlay = ui;
         foreach (var go in new[] { uiGo, playerGo, cameraGo, instanceGo }) go.SetActive(true);
+        Engine.Step(0.02f);
         Engine.Step(0.02f);
     }
 
