@@ -171,18 +171,8 @@ public abstract class BattleHost : ShopHost
         Scenes.Wire(ui, ("textMeshCount", 3), ("AudioclipALl", 2));
         ui.spriteSkill1.AddComponent<tk2dSprite>();
         ui.spriteSkill2.AddComponent<tk2dSprite>();
-        for (int i = 0; i < 4; i++)
-        {
-            var card = Make("Card" + i, uiGo.transform);
-            var c = Scenes.Wire(card.AddComponent<UnitCard>());
-            c.typeOfCard = i;
-            card.AddComponent<BoxCollider>().enabled = false;
-            c.Layermask.SetActive(false);
-            c.textMesh.SetActive(false);
-            Scenes.Button(card, card, "OnclickCard");
-            card.SetActive(true);
-            if (i == 0) ui.btnUnit1 = card.transform;
-        }
+        ui.btnUnit1 = Card(0, uiGo.transform).transform;
+        for (int i = 1; i < 4; i++) Card(i, uiGo.transform);
         foreach (var (button, type) in new[] { (ui.btnAtk, 0), (ui.btnGun, 1) })
         {
             var b = button.gameObject.AddComponent<BtnAttackController>();
@@ -196,6 +186,20 @@ public abstract class BattleHost : ShopHost
         foreach (var go in new[] { uiGo, playerGo, cameraGo, instanceGo }) go.SetActive(true);
         Engine.Step(0.02f);
         Engine.Step(0.02f);
+    }
+
+    /// <summary>A unit card for one squad slot, deploying through OnclickCard.</summary>
+    protected static UnitCard Card(int slot, Transform parent)
+    {
+        var card = Make("Card" + slot, parent);
+        var c = Scenes.Wire(card.AddComponent<UnitCard>());
+        c.typeOfCard = slot;
+        card.AddComponent<BoxCollider>().enabled = false;
+        c.Layermask.SetActive(false);
+        c.textMesh.SetActive(false);
+        Scenes.Button(card, card, "OnclickCard");
+        card.SetActive(true);
+        return c;
     }
 
     protected static Enemy Spawn(int id, float x, float y = -1.8f)

@@ -125,6 +125,18 @@ public class BattleTests : BattleHost
     }
 
     [Fact]
+    public void NormalStageSpawnsAndCountsKillsToTheWin()
+    {
+        Engine.Run(3.5f);
+        Assert.InRange(GameManager.Enemy.Count, 2, 4);
+        Assert.True(GameManager.Enemy.All(e => e.GetComponent<Enemy>().typeOfEnemy == 0));
+        foreach (var e in GameManager.Enemy.ToList()) e.GetComponent<Enemy>().get_hitPlayer(100000, true);
+        Engine.Step(0.02f);
+        Assert.Equal(GameManager.countEnemy + "/20", waves.textMeshCount.text);
+        Assert.Equal(GameManager.countEnemy, GameManager.progressMision[11]);
+    }
+
+    [Fact]
     public void RatePromptOnEveryFifthWinUntilRated()
     {
         GameManager.stage = 3;
