@@ -1,0 +1,40 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BossStageTests : BattleHost
+{
+    public BossStageTests() : base(14) { }
+
+    [Fact]
+    public void EnemyHouseFallingBringsTheBossWhoseDeathWins()
+    {
+        Assert.Equal("BOSS", waves.textMeshCount.text);
+        var house = GameObject.FindGameObjectWithTag("MonsterHouse").GetComponent<MonsterHouse>();
+        house.get_hit(200000);
+        Assert.False(GameManager.isWin);
+        Engine.Step(0.02f);
+        var boss = GameManager.Enemy.Select(e => e.GetComponent<Enemy>()).Single(e => e.typeOfEnemy == 12);
+        Engine.Step(0.02f);
+        boss.get_hitPlayer(10000000, true);
+        Assert.True(GameManager.isWin);
+        Engine.Step(0.02f);
+        Assert.NotNull(Live<SystemWin>());
+    }
+}
+
+public class DestroyStageTests : BattleHost
+{
+    public DestroyStageTests() : base(9) { }
+
+    [Fact]
+    public void EnemyHouseFallingWinsWithTheFullHouse()
+    {
+        Assert.Equal("DESTROY", waves.textMeshCount.text);
+        var house = GameObject.FindGameObjectWithTag("MonsterHouse").GetComponent<MonsterHouse>();
+        house.get_hit(94999);
+        Assert.False(GameManager.isWin);
+        house.get_hit(1);
+        Assert.True(GameManager.isWin);
+    }
+}
