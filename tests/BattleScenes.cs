@@ -135,7 +135,7 @@ public abstract class BattleHost : ShopHost
         BuildGamePlay();
     }
 
-    protected void BuildGamePlay()
+    protected void BuildGamePlay(bool settle = true)
     {
         var uiGo = Make("UIGamePlay", null, "UIGamePlay");
         ui = uiGo.AddComponent<UIGamePlay>();
@@ -184,6 +184,7 @@ public abstract class BattleHost : ShopHost
         waves.Player = playerGo;
         waves._UIGamePlay = ui;
         foreach (var go in new[] { uiGo, playerGo, cameraGo, instanceGo }) go.SetActive(true);
+        if (!settle) return;
         Engine.Step(0.02f);
         Engine.Step(0.02f);
     }

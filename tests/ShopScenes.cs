@@ -72,7 +72,7 @@ public abstract class ShopHost : Host
         return Live<T>();
     }
 
-    protected SelectMapController SelectMap()
+    protected SelectMapController SelectMap(bool settle = true)
     {
         Prefab<StageController>("SelectMap/Stage", s =>
         {
@@ -97,7 +97,7 @@ public abstract class ShopHost : Host
             page.AddComponent<MapController>().idMap = System.Array.IndexOf(map.Map, page);
         }
         go.SetActive(true);
-        Engine.Step(0.02f);
+        if (settle) Engine.Step(0.02f);
         return map;
     }
 }
