@@ -114,7 +114,7 @@ public class BattleTests : BattleHost
     }
 
     [Fact]
-    public void InterstitialEveryOtherRoundPastStageFourUnlessVip()
+    public void InterstitialEveryOtherRoundPastStageFour()
     {
         GameManager.key_stage = 6;
         GameManager.rate = 1;
