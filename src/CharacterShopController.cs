@@ -200,6 +200,7 @@ public class CharacterShopController : MonoBehaviour {
 			for(int i=0;i<3;i++){
 				//info current 
 				InfoIncrease[i].SetActive(true);
+				textMeshInfoIncrease[i].gameObject.SetActive(true);
 				// Current stat is base plus (level-1) steps. Example: hero 0 level 3 HP is
 				// 583+2*297 = 1177.
 				textMeshInfoCurrent[i].text=(infoPlayer[idBtn][i]+(GameManager.levelCharacter [idBtn]-1)*IncreaseinfoPlayer[idBtn][i])+"";
@@ -251,6 +252,8 @@ public class CharacterShopController : MonoBehaviour {
 	/// </summary>
 	IEnumerator EffSuccess(){
 		AudioController.Instance.SoundUpgradeSuccess ();
+		// The upgraded hero, kept in case another is selected before the three effects spawn.
+		int id = idBtn;
 		GameObject it;
 		for (int i=0; i<3; i++) {
 			yield return new WaitForSeconds(0.1f);
@@ -259,7 +262,7 @@ public class CharacterShopController : MonoBehaviour {
 				pointInstanceItem.position + new Vector3 (0, 0.5f, 0), 
 				Quaternion.identity)as GameObject;
 			it.GetComponent<InfoSuccess> ().type = i;
-			it.GetComponent<InfoSuccess>().increase=IncreaseinfoPlayer [idBtn] [i];
+			it.GetComponent<InfoSuccess>().increase=IncreaseinfoPlayer [id] [i];
 		}
 	}
 	/// <summary>

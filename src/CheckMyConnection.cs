@@ -15,9 +15,9 @@ public class CheckMyConnection : MonoBehaviour
 	static public string GetHtmlFromUri (string resource)
 	{
 		string html = string.Empty;
-		HttpWebRequest req = (HttpWebRequest)WebRequest.Create (resource);
 
 		try {
+			HttpWebRequest req = (HttpWebRequest)WebRequest.Create (resource);
 			using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse ()) {
 				bool isSuccess = (int)resp.StatusCode < 299 && (int)resp.StatusCode >= 200;
 				if (isSuccess) {

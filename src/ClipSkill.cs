@@ -17,7 +17,7 @@ public class ClipSkill : MonoBehaviour {
     void ClipRun()
     {
         countTime++;
-        if(countTime < 30)
+        if(countTime <= 30)
         {
             // Each tick moves the clip down by 1/30, so after 30 ticks the cover is gone.
             ClipBlack.ClipRect = new Rect(0, ClipBlack.ClipRect.y - (1f/30f), 1, 1);

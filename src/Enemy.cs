@@ -158,10 +158,11 @@ public class Enemy : MonoBehaviour
     {
         // The track state is compared by its string form against the attack animation names.
         // Finishing either attack resets the cooldown timer, so the enemy stands before it attacks
-        // again.
+        // again; type 8 may then jump again.
         if (state.ToString() == AnimationEnemy[2] || state.ToString() == AnimationEnemy[4])
         {
             current_time = 0;
+            isJump = false;
         }
         // The death animation finishing is the only place in this class where the enemy is taken
         // off GameManager.Enemy and destroyed.
@@ -394,7 +395,7 @@ public class Enemy : MonoBehaviour
         {
             if (transform.position.y < -1)
             {
-                if (transform.position.y - hit.collider.transform.position.y >= 0.2f)
+                if (transform.position.y - hit.collider.transform.position.y >= -0.2f)
                 {
                     transform.Translate(new Vector2(-1, 0.2f) * speed * Time.deltaTime);
                 }

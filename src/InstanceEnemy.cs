@@ -29,6 +29,7 @@ public class InstanceEnemy : MonoBehaviour
     public tk2dTextMesh textMeshCount;
     private bool isNormal;
     private bool win;
+    private bool isBoss;
 
     void Start()
     {
@@ -98,9 +99,10 @@ public class InstanceEnemy : MonoBehaviour
 
     public void AfterMonterHouseExplode()
     {
-        // Cancelling the pending timer keeps the boss from spawning twice.
+        // Cancelling the pending timer, or skipping the boss once the timer has brought it, keeps
+        // the boss from spawning twice.
         CancelInvoke("SinhBoss");
-        SinhBoss();
+        if (!isBoss) SinhBoss();
     }
     void S()
     {
@@ -191,6 +193,7 @@ public class InstanceEnemy : MonoBehaviour
     void SinhBoss()
     {
         // Once the boss appears, spawning switches from S1 to a slower 2 to 3 s loop.
+        isBoss = true;
         CancelInvoke("S1");
         STogetherBoss();
         switch (IDBoss)

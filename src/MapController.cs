@@ -14,9 +14,10 @@ public class MapController : MonoBehaviour {
 		{
 			max = 15;
 		}
-		else
+		else if(GameManager.key_stage/15 == idMap)
 		{
-			// On a partly unlocked map, key_stage 20 on map 1 gives 21%15 = 6 stages shown.
+			// On the partly unlocked map, the one holding key_stage, key_stage 20 on map 1 gives
+			// 21%15 = 6 stages shown; a later, locked map shows none.
 			max = (GameManager.key_stage + 1)%15;
 		}
 

@@ -598,12 +598,20 @@ public class Player : MonoBehaviour
                 {
                     GetComponent<Rigidbody2D>().velocity = Vector2.up * speed * 2 / 3;
                 }
+                else
+                {
+                    GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+                }
             }
             else if (UpandDown == -1)
             {
                 if (transform.position.y > -2.2f)
                 {
                     GetComponent<Rigidbody2D>().velocity = -Vector2.up * speed * 2 / 3;
+                }
+                else
+                {
+                    GetComponent<Rigidbody2D>().velocity = Vector2.zero;
                 }
             }
 
@@ -650,7 +658,7 @@ public class Player : MonoBehaviour
     {
         if (!isGun)
         {
-            if (state.ToString() != "stand" || state.ToString() != "walk")
+            if (state.ToString() != "stand" && state.ToString() != "walk")
             {
                 CheckFinish();
             }
@@ -1247,12 +1255,14 @@ public class Player : MonoBehaviour
     private void OnPlayer()
     {
         skeletonPlayer = GetComponentInChildren<SkeletonAnimation>();
-        skeletonPlayer.state.Start += (Spine.AnimationState arg1, int arg2) =>
-        {
-            skeletonPlayer.skeleton.SetToSetupPose();
-        };
+        skeletonPlayer.state.Start += SetupPose;
         skeletonPlayer.state.Complete += AnimationComplete;
         skeletonPlayer.state.Event += ActiveSkill;
+    }
+
+    private void SetupPose(Spine.AnimationState arg1, int arg2)
+    {
+        skeletonPlayer.skeleton.SetToSetupPose();
     }
 
     public void LifeStealEnemy()
@@ -1266,10 +1276,7 @@ public class Player : MonoBehaviour
     /// </summary>
     private void DisPlayer()
     {
-        skeletonPlayer.state.Start -= (Spine.AnimationState arg1, int arg2) =>
-        {
-            skeletonPlayer.skeleton.SetToSetupPose();
-        };
+        skeletonPlayer.state.Start -= SetupPose;
         skeletonPlayer.state.Complete -= AnimationComplete;
         skeletonPlayer.state.Event -= ActiveSkill;
     }
@@ -1430,7 +1437,8 @@ public class Player : MonoBehaviour
 
     /// <summary>
     /// Eight ticks, 0.5 s apart, each a quarter of the triggering hit, which doubles that hit over
-    /// 4 s. Example: 89 gives 22 per tick, 176 in total. Ticks stop once health reaches 0.
+    /// 4 s. Example: 89 gives 22 per tick, 176 in total. Ticks stop once health reaches 0, and the
+    /// tick that takes the last health kills the hero as a hit does.
     /// </summary>
     private IEnumerator Poison(int damage)
     {
@@ -1445,6 +1453,15 @@ public class Player : MonoBehaviour
                 clipHealth.ClipRect = new Rect(clipHealth.ClipRect.x - (float)crrdamage / currentHealth, 0, 1, 1);
                 GameObject blood = Instantiate(SystemBlood, transform.position + new Vector3(0, 0.5f, 0), Quaternion.identity) as GameObject;
                 blood.GetComponent<TextmeshBlood>().Blood = crrdamage;
+                if (healthMax <= 0 && !isDeath)
+                {
+                    isDeath = true;
+                    GameManager.isLose = true;
+                    _systemJt.SetActive(false);
+                    GetComponent<Collider2D>().enabled = false;
+                    StartCoroutine(Superdead());
+                    skeletonPlayer.state.SetAnimation(0, "dead", false);
+                }
             }
         }
         isPoison = false;

@@ -426,12 +426,12 @@ public class Unit : MonoBehaviour
 					AudioController.Instance.SoundUnit1();
 					LoadResourceEffect("atkUnit0", new Vector3(1.25f, 0.5f, 0));
 					// Anything other than an Enemy-tagged collider is assumed to carry
-					// MonsterHouse.
+					// MonsterHouse, which is hit only within reach.
 					if (hit.collider.gameObject.tag == "Enemy")
 					{
 						KillEnemy(2.2f);
 					}
-					else
+					else if (distance < distanceAttack)
 					{
 						hit.collider.gameObject.GetComponent<MonsterHouse>().get_hit(damageUnit);
 					}
@@ -532,7 +532,7 @@ public class Unit : MonoBehaviour
 		{
 			if (transform.position.y < -1)
 			{
-				if (transform.position.y - hit.collider.transform.position.y >= 0.2f)
+				if (transform.position.y - hit.collider.transform.position.y >= -0.2f)
 				{
 					transform.Translate(new Vector2(1f, 0.2f) * speed * Time.deltaTime);
 				}
@@ -644,7 +644,7 @@ public class Unit : MonoBehaviour
 	IEnumerator Poison(int damage)
 	{
 		// Each tick deals a quarter of the triggering hit, 8 ticks 0.5s apart, so 200% of that hit
-		// in total over 4s. Ticks do not check for death.
+		// in total over 4s. The tick that takes the last HP kills the unit as a hit does.
 		int crrdamage = damage / 4;
 		EffPoison.SetActive(true);
 		for (int i = 0; i < 8; i++)
@@ -657,6 +657,13 @@ public class Unit : MonoBehaviour
 				clipHealthUnit.ClipRect = new Rect(clipHealthUnit.ClipRect.x - (crrdamage / currentHealthUnit), 0, 1, 1);
 				GameObject blood = Instantiate(SystemBlood, this.transform.position + new Vector3(0f, 0.5f, 0), Quaternion.identity) as GameObject;
 				blood.GetComponent<TextmeshBlood>().Blood = crrdamage;
+				if (healthMaxUnit <= 0 && !isDeath)
+				{
+					isDeath = true;
+					GetComponent<Collider2D>().enabled = false;
+					GetComponent<SkeletonAnimation>().state.SetAnimation(0, nameAnimation[3], false);
+					GameManager.numberUnitBattle[typeOfUnit]--;
+				}
 			}
 		}
 

@@ -110,13 +110,12 @@ public class UnitShopAnimController : MonoBehaviour {
                     break;
                 case 4:
                     AudioController.Instance.SoundUnit5();
-                    // This offset is added to transform.position again in LoadResourceEffect, so
-                    // the position's x counts twice.
-                    LoadResourceEffect("atkUnit4", new Vector3(transform.position.x + 0.5f, 0,0));
+                    // LoadResourceEffect adds transform.position, so the offset is from the unit.
+                    LoadResourceEffect("atkUnit4", new Vector3(0.5f, 0,0));
                     break;
                 case 5:
                     AudioController.Instance.SoundUnit6();
-                    LoadResourceEffect("atkUnit5", new Vector3(transform.position.x + 2.5f, 0,0));
+                    LoadResourceEffect("atkUnit5", new Vector3(2.5f, 0,0));
                     break;
 
                 case 6:

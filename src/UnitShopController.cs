@@ -475,6 +475,8 @@ public class UnitShopController : MonoBehaviour {
     IEnumerator EffSuccess()
     {
         AudioController.Instance.SoundUpgradeSuccess();
+        // The upgraded unit, kept in case another is selected before the three effects spawn.
+        int id = idBtn;
         for (int i = 0; i < 3; i++)
         {
             yield return new WaitForSeconds(0.1f);
@@ -482,7 +484,7 @@ public class UnitShopController : MonoBehaviour {
             it.GetComponent<InfoSuccess>().type = i;
             // Shows the gain from the last upgrade, the bonus at the new level minus the previous
             // one. This must run after the level increment.
-            it.GetComponent<InfoSuccess>().increase = IncreaseinfoUnit[idBtn][i][GameManager.levelUnit[idBtn] - 1] - IncreaseinfoUnit[idBtn][i][GameManager.levelUnit[idBtn] - 2];
+            it.GetComponent<InfoSuccess>().increase = IncreaseinfoUnit[id][i][GameManager.levelUnit[id] - 1] - IncreaseinfoUnit[id][i][GameManager.levelUnit[id] - 2];
         }
     }
 }

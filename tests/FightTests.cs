@@ -104,6 +104,42 @@ public class FightTests : BattleHost
     }
 
     [Fact]
+    public void PoisonTicksEndTheHeroWhenTheyTakeHisLastHealth()
+    {
+        player.get_hitEnemy(500, false, true);
+        Assert.True(player.healthMax > 0);
+        Engine.Run(1.1f);
+        Assert.True(player.healthMax <= 0);
+        Assert.True(GameManager.isLose);
+    }
+
+    [Fact]
+    public void JumperAttacksAgainAfterItsCooldown()
+    {
+        Effect<CompleteAnimEnemy>("Enemy/atkEnemy8", "effectes_xxg");
+        var jumper = Spawn(8, -1.6f);
+        Engine.Step(0.02f);
+        int attacks = 0;
+        jumper.GetComponentInChildren<SkeletonAnimation>().state.Event += (s, t, e) => attacks++;
+        Engine.Run(4);
+        Assert.True(attacks >= 2);
+    }
+
+    [Fact]
+    public void MeleeUnitWhoseTargetFallsMidSwingSparesTheFarHouse()
+    {
+        var house = GameObject.FindGameObjectWithTag("MonsterHouse").GetComponent<MonsterHouse>();
+        float full = house.healthMaxHouse;
+        var unit = (GameObject)Object.Instantiate(Resources.Load("Unit/0"), new Vector3(-1, -1.8f, 0), Quaternion.identity);
+        var enemy = Spawn(1, 0.3f);
+        Engine.Run(0.3f);
+        Assert.Equal("attack1", unit.GetComponent<SkeletonAnimation>().AnimationName);
+        enemy.get_hitPlayer(10000000, true);
+        Engine.Run(0.5f);
+        Assert.Equal(full, house.healthMaxHouse);
+    }
+
+    [Fact]
     public void UnitCardSpawnsWithinTheCapAndCoolsDown()
     {
         GameManager.unitListBattle[0] = 1;

@@ -24,6 +24,9 @@ public class MapTests : ShopHost
         var stages = Engine.objects.Select(o => o.GetComponent<StageController>()).Where(s => s != null).ToList();
         Assert.Equal(6, stages.Count(s => s.transform.parent == map.Map[1].transform));
         Assert.Equal(15, stages.Count(s => s.transform.parent == map.Map[0].transform));
+        map.Map[2].SetActive(true);
+        Engine.Step(0.02f);
+        Assert.Empty(map.Map[2].transform.children);
         var first = stages.Single(s => s.idStage == 0);
         Assert.Equal("1", first.textMeshStage.text);
         Assert.Equal("star", first.stars[2].spriteName);

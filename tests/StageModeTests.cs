@@ -21,6 +21,17 @@ public class BossStageTests : BattleHost
         Engine.Step(0.02f);
         Assert.NotNull(Live<SystemWin>());
     }
+
+    [Fact]
+    public void HouseFallingAfterTheBossTimerBringsNoSecondBoss()
+    {
+        waves.CancelInvoke("S1");
+        foreach (var e in GameManager.Enemy) Object.Destroy(e);
+        Engine.Run(60.1f);
+        GameObject.FindGameObjectWithTag("MonsterHouse").GetComponent<MonsterHouse>().get_hit(200000);
+        Engine.Step(0.02f);
+        Assert.Single(GameManager.Enemy, e => e && e.GetComponent<Enemy>().typeOfEnemy == 12);
+    }
 }
 
 public class DestroyStageTests : BattleHost
