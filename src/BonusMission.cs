@@ -49,7 +49,7 @@ public class BonusMission : MonoBehaviour
 			} else {
 				// The bar is shifted left by the unfinished share; 3 of 10 gives x = -0.7, so 30
 				// percent shows.
-				clip.ClipRect = new Rect(-1+(float)GameManager.progressMision[typeOfMission] / (float)maxClip ,0f, 1f, 1f);
+				clip.ClipRect = new Rect(-1+(float)GameManager.progressMision[typeOfMission] / maxClip ,0f, 1f, 1f);
 				buttonReceive.SetActive (false);
 			}
 			received.SetActive (false);

@@ -185,7 +185,7 @@ public class CharacterShopController : MonoBehaviour {
 				textMeshInfoCurrent[i].Commit();
 				// A clip rect starting at -1+fraction shows that fraction of the bar. Example:
 				// hero 0 HP 583/6226 gives about -0.906.
-				clipInfo[i].ClipRect=new Rect(-1+(float)infoPlayer[idBtn][i]/(float)maxinfoPlayer[idBtn][i],0,1,1);
+				clipInfo[i].ClipRect=new Rect(-1+(float)infoPlayer[idBtn][i]/maxinfoPlayer[idBtn][i],0,1,1);
 			}
 			//ccheck buton
 			btnUpgrade.SetActive(true);
@@ -209,7 +209,7 @@ public class CharacterShopController : MonoBehaviour {
 				textMeshInfoIncrease[i].text="+ "+IncreaseinfoPlayer[idBtn][i].ToString();
 				textMeshInfoIncrease[i].Commit();
 				//clip info player
-				clipInfo[i].ClipRect=new Rect(-1+(float)(infoPlayer[idBtn][i]+(GameManager.levelCharacter [idBtn]-1)*IncreaseinfoPlayer[idBtn][i])/(float)maxinfoPlayer[idBtn][i],0,1,1);
+				clipInfo[i].ClipRect=new Rect(-1+(float)(infoPlayer[idBtn][i]+(GameManager.levelCharacter [idBtn]-1)*IncreaseinfoPlayer[idBtn][i])/maxinfoPlayer[idBtn][i],0,1,1);
 
 			}
 			btnUpgrade.SetActive(true);

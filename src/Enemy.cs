@@ -622,7 +622,7 @@ public class Enemy : MonoBehaviour
             {
                 // This is cast from the attack point, leftward, 50 units long, with a 5-unit-tall
                 // box, so it picks up targets in nearby lanes too.
-                hit = Physics2D.BoxCast((Vector2)attack.position, new Vector2(0.1f, 5), 0, -Vector2.right, 50, LayerMask1);
+                hit = Physics2D.BoxCast(attack.position, new Vector2(0.1f, 5), 0, -Vector2.right, 50, LayerMask1);
 
 				// Type 3 turns solid when something is within 4 units ahead on LayerMask3, or when
 				// it is at x ≤ 3. Otherwise it stays a ghost with its collider off.
@@ -630,7 +630,7 @@ public class Enemy : MonoBehaviour
 				{
 					if (transform.position.x > 3)
 	                {
-	                    hit2 = Physics2D.BoxCast((Vector2)attack.position, new Vector2(0.1f, 5), 0, -Vector2.right, 4, LayerMask3);
+	                    hit2 = Physics2D.BoxCast(attack.position, new Vector2(0.1f, 5), 0, -Vector2.right, 4, LayerMask3);
 	                    if (hit2.collider != null)
 	                    {	                    	
 	                        returnNormal();
@@ -751,7 +751,7 @@ public class Enemy : MonoBehaviour
             {
                 // The healer's ray uses LayerMask2 and a shorter box, so it targets fellow
                 // enemies. What it does with them is up to the spawned attack effect.
-                hit = Physics2D.BoxCast((Vector2)attack.position, new Vector2(0.1f, 3f), 0, -Vector2.right, 50, LayerMask2);
+                hit = Physics2D.BoxCast(attack.position, new Vector2(0.1f, 3f), 0, -Vector2.right, 50, LayerMask2);
                 if (hit.collider != null)
                 {
                     distance = Vector3.Distance(hit.collider.transform.position, transform.position);
@@ -839,7 +839,7 @@ public class Enemy : MonoBehaviour
         {
             if (!GameManager.isLose)
             {
-                hit = Physics2D.BoxCast((Vector2)attack.position, new Vector2(0.1f, 5), 0, -Vector2.right, 50, LayerMask1);
+                hit = Physics2D.BoxCast(attack.position, new Vector2(0.1f, 5), 0, -Vector2.right, 50, LayerMask1);
                 if (hit.collider != null)
                 {
                     distance = Vector3.Distance(hit.collider.transform.position, transform.position);

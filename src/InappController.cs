@@ -160,8 +160,7 @@ public class InappController: MonoBehaviour, IStoreListener
             // Vietnamese system language gets its own text. Every other language gets the English
             // text.
             MobileNativeMessage m;
-            SystemLanguage i = Application.systemLanguage;
-            switch (i)
+            switch (Application.systemLanguage)
             {
                 case SystemLanguage.Vietnamese:
                     {

@@ -186,7 +186,7 @@ public class Player : MonoBehaviour
     {
         float countCheck;
         int number = 0;
-        countCheck = (float)countBullet / maxBulletGun[idGun];
+        countCheck = countBullet / maxBulletGun[idGun];
         if (countCheck == 1)
         {
             number = 10;
@@ -1021,7 +1021,7 @@ public class Player : MonoBehaviour
             }
             #endregion
             // The bar is shifted left by the lost fraction. 89 of 1177 moves it about 0.076.
-            clipHealth.ClipRect = new Rect(clipHealth.ClipRect.x - (float)dameceive / currentHealth, 0, 1, 1);
+            clipHealth.ClipRect = new Rect(clipHealth.ClipRect.x - dameceive / currentHealth, 0, 1, 1);
             //hiển thị số máu mất
             GameObject blood = Instantiate(SystemBlood, transform.position + new Vector3(0, 0.5f, 0), Quaternion.identity) as GameObject;
             blood.GetComponent<TextmeshBlood>().Blood = dameceive;
@@ -1062,7 +1062,7 @@ public class Player : MonoBehaviour
         #endregion
         if (healthMax < currentHealth)
         {
-            clipHealth.ClipRect = new Rect(clipHealth.ClipRect.x + (float)HealthBuff / currentHealth, 0, 1, 1);
+            clipHealth.ClipRect = new Rect(clipHealth.ClipRect.x + HealthBuff / currentHealth, 0, 1, 1);
         }
         else
         {
@@ -1450,7 +1450,7 @@ public class Player : MonoBehaviour
             if (healthMax > 0)
             {
                 healthMax -= crrdamage;
-                clipHealth.ClipRect = new Rect(clipHealth.ClipRect.x - (float)crrdamage / currentHealth, 0, 1, 1);
+                clipHealth.ClipRect = new Rect(clipHealth.ClipRect.x - crrdamage / currentHealth, 0, 1, 1);
                 GameObject blood = Instantiate(SystemBlood, transform.position + new Vector3(0, 0.5f, 0), Quaternion.identity) as GameObject;
                 blood.GetComponent<TextmeshBlood>().Blood = crrdamage;
                 if (healthMax <= 0 && !isDeath)

@@ -35,7 +35,7 @@ public class SystemWin : MonoBehaviour {
 		{
 			// Tutorial step 1 places its hand on the back button so the next tap leaves the win
 			// screen.
-			GameObject tutorialEvaluation  = Instantiate((GameObject)Resources.Load("Tutorial"),btnBack.position,Quaternion.identity) as GameObject;
+			GameObject tutorialEvaluation  = Instantiate(Resources.Load("Tutorial"),btnBack.position,Quaternion.identity) as GameObject;
 			tutorialEvaluation.GetComponent<Tutorial>().SystemWin = gameObject;
 		}
 		// Stars below sts pop in with a scale tween; the rest stay hidden.

@@ -101,7 +101,7 @@ public class UIGamePlay : MonoBehaviour {
 			Pause.SetActive(false);
 			// Tutorial step 0: hides pause and points the hand at attack; the clicks below move it
 			// to the next button.
-			tuto  = Instantiate((GameObject)Resources.Load("Tutorial"),btnAtk.position,Quaternion.identity) as GameObject;
+			tuto  = Instantiate(Resources.Load("Tutorial"),btnAtk.position,Quaternion.identity) as GameObject;
 			tuto.transform.parent = btnAtk;
 			tuto.transform.localPosition = Vector3.zero;
 			tuto.GetComponent<Tutorial>().UIGamePlayController = gameObject;
@@ -118,14 +118,14 @@ public class UIGamePlay : MonoBehaviour {
 		
 		// Integer Random.Range, so the delay is a whole number of seconds from 15 to 59.
 		yield return new WaitForSeconds(Random.Range(15,60));
-		GameObject bagr  = Instantiate((GameObject)Resources.Load("UIGamePlay/Baby"),posInstanceBG.position+new Vector3(-2.0f,1.0f,0.0f),Quaternion.identity) as GameObject;
+		Instantiate(Resources.Load("UIGamePlay/Baby"),posInstanceBG.position+new Vector3(-2.0f,1.0f,0.0f),Quaternion.identity);
 	}
 	//chạy background
 	void InstaceBackground()
 	{
 		// numberBG picks matching background and sky entries; both arrays need at least 5 items.
 		numberBG= Random.Range(0,5);
-		GameObject bg = Instantiate((GameObject)Resources.Load("UIGamePlay/"+namebg[numberBG]),posInstanceBG.position,Quaternion.identity) as GameObject;
+		GameObject bg = Instantiate(Resources.Load("UIGamePlay/"+namebg[numberBG]),posInstanceBG.position,Quaternion.identity) as GameObject;
 		bg.transform.parent = posInstanceBG;
 		bg.transform.localPosition = Vector3.zero;
 		spriteSky.SetSprite(nameSky[numberBG]);
@@ -149,9 +149,9 @@ public class UIGamePlay : MonoBehaviour {
 	// instance load nhà
 	void LoadResourceHouse()
 	{
-		MyHouse = Instantiate((GameObject)Resources.Load("Tower/MyHouse"),new Vector3(-4.5f,-1.8f,0.0f),Quaternion.identity) as GameObject;
+		MyHouse = Instantiate(Resources.Load("Tower/MyHouse"),new Vector3(-4.5f,-1.8f,0.0f),Quaternion.identity) as GameObject;
 		GameManager.AllUnit.Add(MyHouse);
-		Instantiate((GameObject)Resources.Load("Tower/MonsterHouse"),new Vector3(29f,-1.8f,0.0f),Quaternion.identity);
+		Instantiate(Resources.Load("Tower/MonsterHouse"),new Vector3(29f,-1.8f,0.0f),Quaternion.identity);
 		// Stage 1 always gets the first tower, even if it was never bought.
 		if(GameManager.stage==1 && GameManager.levelTower[1] ==0)
 		{
@@ -159,18 +159,18 @@ public class UIGamePlay : MonoBehaviour {
 		}
 		if(GameManager.levelTower[1]>=1)
 		{
-			Instantiate((GameObject)Resources.Load("Tower/Tower1"),new Vector3(-1.0f,0.6f,0.0f),Quaternion.identity);
+			Instantiate(Resources.Load("Tower/Tower1"),new Vector3(-1.0f,0.6f,0.0f),Quaternion.identity);
 		}
 		if(GameManager.levelTower[2]>=1)
 		{
-			Instantiate((GameObject)Resources.Load("Tower/Tower2"),new Vector3(2.0f,0.6f,0.0f),Quaternion.identity);
+			Instantiate(Resources.Load("Tower/Tower2"),new Vector3(2.0f,0.6f,0.0f),Quaternion.identity);
 		}
 		// The enemy-side tower appears from stage 5 on, except on the double-coin stages.
 		if(currentStage >=5&&
 		   currentStage!=4&&currentStage!=9&&currentStage!=19&&currentStage!=24&&currentStage!=34&&currentStage!=39
 		   &&currentStage!=49&&currentStage!=54&&currentStage!=64&&currentStage!=69&&currentStage!=79&&currentStage!=84)
 		{
-			Instantiate((GameObject)Resources.Load("Tower/Tower3"),new Vector3(26f,0.6f,0.0f),Quaternion.identity);
+			Instantiate(Resources.Load("Tower/Tower3"),new Vector3(26f,0.6f,0.0f),Quaternion.identity);
 		}
 	}
 	// Kiểm tra skill mà mình múa 

@@ -351,7 +351,7 @@ public class UnitShopController : MonoBehaviour {
                     textMeshInfoCurrent[i].Commit();
                     // ClipRect x of -1 + value / max shows a fill of value / max. Example for Meat
                     // Atk: 990 / 5445 is about 0.18, so x is about -0.82.
-                    clipInfo[i].ClipRect = new Rect(-1 + (float)infoUnit[idBtn][i] / (float)maxinfoUnit[idBtn][i], 0, 1, 1);
+                    clipInfo[i].ClipRect = new Rect(-1 + (float)infoUnit[idBtn][i] / maxinfoUnit[idBtn][i], 0, 1, 1);
                 }
                 btnUpgrade.SetActive(true);
                 textMeshPrice.text = price[idBtn][0].ToString();
@@ -375,7 +375,7 @@ public class UnitShopController : MonoBehaviour {
                     // level stays within 0 to 9.
                     textMeshInfoIncrease[i].text = "+ " + (IncreaseinfoUnit[idBtn][i][GameManager.levelUnit[idBtn]] - IncreaseinfoUnit[idBtn][i][GameManager.levelUnit[idBtn] - 1]).ToString();
                     textMeshInfoIncrease[i].Commit();
-                    clipInfo[i].ClipRect = new Rect(-1 + (float)(infoUnit[idBtn][i] + IncreaseinfoUnit[idBtn][i][GameManager.levelUnit[idBtn] - 1]) / (float)maxinfoUnit[idBtn][i], 0, 1, 1);
+                    clipInfo[i].ClipRect = new Rect(-1 + (float)(infoUnit[idBtn][i] + IncreaseinfoUnit[idBtn][i][GameManager.levelUnit[idBtn] - 1]) / maxinfoUnit[idBtn][i], 0, 1, 1);
                 }
                 btnUpgrade.SetActive(true);
                 textMeshPrice.text = price[idBtn][GameManager.levelUnit[idBtn]].ToString();
