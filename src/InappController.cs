@@ -26,10 +26,6 @@ public class InappController: MonoBehaviour, IStoreListener
     private static System.Action<bool> purchaseCallback;
     private static Dictionary<string, int> productAmounts;
 
-    public InappController()
-    {
-    }
-
     void Awake()
     {
         // A later copy destroys itself so only the first instance listens to the store.

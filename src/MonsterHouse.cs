@@ -9,7 +9,6 @@ public class MonsterHouse : MonoBehaviour {
     int currentStage;
     GameObject _UIGamePlay;
     GameObject _Instance;
-    public MonsterHouse() { }
 	// Use this for initialization
 	void Start () {
         _UIGamePlay = GameObject.FindGameObjectWithTag("UIGamePlay");
