@@ -49,19 +49,19 @@ public class DiamonAndGoldShopController : MonoBehaviour {
 		int id = uiitem.gameObject.GetComponent<IndexController> ().index;
 		switch (id) {
 		case 0:
-			InappController.Buy("com.welritec.superheroes.junior.80diamond");	
+			InappController.Buy(InappController.item_80diamond);	
 			break;
 		case 1:
-			InappController.Buy("com.welritec.superheroes.junior.450diamond");	
+			InappController.Buy(InappController.item_450diamond);	
 			break;
 		case 2:
-			InappController.Buy("com.welritec.superheroes.junior.1000diamond");	
+			InappController.Buy(InappController.item_1000diamond);	
 			break;
 		case 3:
-			InappController.Buy("com.welritec.superheroes.junior.2200diamond");	
+			InappController.Buy(InappController.item_2200diamond);	
 			break;
 		case 4:
-			InappController.Buy("com.welritec.superheroes.junior.5000diamond");		
+			InappController.Buy(InappController.item_5000diamond);		
 			break;
 		}
 	}
@@ -115,7 +115,7 @@ public class DiamonAndGoldShopController : MonoBehaviour {
 			break;
 		case 3:
 			// The last item goes through in-app purchase instead of gems.
-			InappController.Buy("com.welritec.superheroes.junior.vip");
+			InappController.Buy(InappController.item_Vip);
 			break;
 		}
 	}
