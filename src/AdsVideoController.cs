@@ -39,7 +39,7 @@ public class AdsVideoController : MonoBehaviour {
 			Debug.Log("Failed to Initialize the Facebook SDK");
 		}
 	}
-	public static void LoadUnityAds(){
+	public static void LoadVideoAds(){
 		HZIncentivizedAd.Fetch();
 	}
 
@@ -103,7 +103,7 @@ public class AdsVideoController : MonoBehaviour {
 			// current when the video completes.
 			HZIncentivizedAd.SetDisplayListener( listener );
 			HZIncentivizedAd.Show();
-			LoadUnityAds();
+			LoadVideoAds();
 
 		}else{
 			if(Application.systemLanguage == SystemLanguage.Vietnamese){
@@ -111,7 +111,7 @@ public class AdsVideoController : MonoBehaviour {
 			}else{
 				MobileNativeMessage message = new MobileNativeMessage("Opps","Faild to load ads! Please try again later!");
 			}
-			LoadUnityAds();
+			LoadVideoAds();
 		}
 	}
 }
